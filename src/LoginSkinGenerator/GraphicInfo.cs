@@ -879,8 +879,7 @@ namespace LoginSkinGenerator
                 return new byte[0];
             }
 
-            Image bmpCopy = new Bitmap(image);
-
+            using (Image bmpCopy = new Bitmap(image))
             using (MemoryStream ms = new MemoryStream())
             {
                 bmpCopy.Save(ms, ImageFormat.Png);
@@ -902,14 +901,17 @@ namespace LoginSkinGenerator
             using (MemoryStream ms = new MemoryStream(subset))
             {
                 image = Image.FromStream(ms);
-            }
 
-            if (image == null)
-            {
-                return image;
-            }
+                if (image == null)
+                {
+                    return image;
+                }
 
-            return new Bitmap(image);
+                using (image)
+                {
+                    return new Bitmap(image);
+                }
+            }
         }
     }
 }
