@@ -554,21 +554,21 @@ namespace LoginSkinGenerator
             fixed (byte* addr = data)
             {
                 int fullLength = BitConverter.ToInt32(data, data.Length - 4 - 32);
-                byte[] key = new byte[fullLength];
-                byte[] iv2 = new byte[32];
-                byte[] iv16 = new byte[16];
+                byte[] cipher = new byte[fullLength];
+                byte[] key = new byte[32];
+                byte[] iv = new byte[16];
 
-                int index = data.Length - fullLength - 16 - 32 - 4 - 32;
+                int index = data.Length - fullLength - iv.Length - key.Length - 4 - 32;
 
-                Array.Copy(data, index, iv2, 0, iv2.Length);
-                index += iv2.Length;
+                Array.Copy(data, index, key, 0, key.Length);
+                index += key.Length;
 
-                Array.Copy(data, index, iv16, 0, iv16.Length);
-                index += iv16.Length;
+                Array.Copy(data, index, iv, 0, iv.Length);
+                index += iv.Length;
 
-                Array.Copy(data, data.Length - key.Length - 4 - 32, key, 0, key.Length);
+                Array.Copy(data, data.Length - cipher.Length - 4 - 32, cipher, 0, cipher.Length);
 
-                return AesEncryption.Decrypt(key, iv2, iv16);
+                return AesEncryption.Decrypt(cipher, key, iv);
             }
         }
 
