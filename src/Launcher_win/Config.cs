@@ -153,14 +153,14 @@ namespace Launcher_win
         {
             try
             {
-                using (var md5 = SHA256.Create())
+                using (var sha256 = SHA256.Create())
                 {
                     using (var stream = File.OpenRead(VersionPath))
                     {
                         // BitConverter gives text like "AB-01-FF"; dropping the dashes and
                         // lowering case turns it into "ab01ff", so it matches a plain lowercase
                         // hex string.
-                        return BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToLower();
+                        return BitConverter.ToString(sha256.ComputeHash(stream)).Replace("-", "").ToLower();
                     }
                 }
             }
