@@ -6,7 +6,7 @@ namespace Launcher_win
     /// </summary>
     public class Person
     {
-        private int _plaTFormid;
+        private int _platFormId;
         private string _channelid;
         private uint _serverid;
         private string _groupName;
@@ -19,8 +19,8 @@ namespace Launcher_win
 
         public int PlatFormID
         {
-            get { return _plaTFormid; }
-            set { _plaTFormid = value; }
+            get { return _platFormId; }
+            set { _platFormId = value; }
         }
 
         public string ChannelID
@@ -90,21 +90,21 @@ namespace Launcher_win
         }
 
         /// <summary>
-        /// The name argument fills GroupName and age fills ListAreaName; the rest go to the
-        /// matching properties. Nothing is checked, so null strings are stored as given.
+        /// Each argument fills the property of the same name. Nothing is checked, so null strings
+        /// are stored as given.
         /// </summary>
-        public Person(string name, string age, string reaDistrictName, string serverAddress, ushort loginPort,
-            ushort registeredPorts, uint ServerId, int PlatFormid, string ChanneliD, string clientFileName)
+        public Person(string groupName, string listAreaName, string reaDistrictName, string serverAddress, ushort loginPort,
+            ushort registeredPorts, uint serverId, int platFormId, string channelId, string clientFileName)
         {
-            GroupName = name;
-            ListAreaName = age;
+            GroupName = groupName;
+            ListAreaName = listAreaName;
             ReaDistrictName = reaDistrictName;
             ServerAddress = serverAddress;
             LoginPort = loginPort;
             RegisteredPorts = registeredPorts;
-            Serverid = ServerId;
-            PlatFormID = PlatFormid;
-            ChannelID = ChanneliD;
+            Serverid = serverId;
+            PlatFormID = platFormId;
+            ChannelID = channelId;
             ClientFileName = clientFileName;
         }
     }
