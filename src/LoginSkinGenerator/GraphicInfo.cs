@@ -141,48 +141,48 @@ namespace LoginSkinGenerator
 
             length += 1;
 
-            byte[] SkinNames = System.Text.Encoding.Default.GetBytes(SkinName ?? "");
-            length += SkinNames.Length + 4 + 4 + 4;
+            byte[] SkinNameBytes = System.Text.Encoding.Default.GetBytes(SkinName ?? "");
+            length += SkinNameBytes.Length + 4 + 4 + 4;
 
-            byte[] ControlbackNames = ImageToByteArray(ControlbackImage);
-            length += ControlbackNames.Length + 4 + 4 + 4 + 4 + 4;
+            byte[] ControlbackBytes = ImageToByteArray(ControlbackImage);
+            length += ControlbackBytes.Length + 4 + 4 + 4 + 4 + 4;
 
-            byte[] ControLoing1Names = ImageToByteArray(ControLoing1Image);
-            length += ControLoing1Names.Length + 4;
-            byte[] ControLoing2Names = ImageToByteArray(ControLoing2Image);
-            length += ControLoing2Names.Length + 1 + 4 + 4 + 4 + 4 + 4;
+            byte[] ControLoing1Bytes = ImageToByteArray(ControLoing1Image);
+            length += ControLoing1Bytes.Length + 4;
+            byte[] ControLoing2Bytes = ImageToByteArray(ControLoing2Image);
+            length += ControLoing2Bytes.Length + 1 + 4 + 4 + 4 + 4 + 4;
 
-            byte[] ControCustomerHub1Names = ImageToByteArray(ControCustomerHub1Image);
-            length += ControCustomerHub1Names.Length + 4;
-            byte[] ControCustomerHub2Names = ImageToByteArray(ControCustomerHub2Image);
-            length += ControCustomerHub2Names.Length + 1 + 4 + 4 + 4 + 4 + 4;
+            byte[] ControCustomerHub1Bytes = ImageToByteArray(ControCustomerHub1Image);
+            length += ControCustomerHub1Bytes.Length + 4;
+            byte[] ControCustomerHub2Bytes = ImageToByteArray(ControCustomerHub2Image);
+            length += ControCustomerHub2Bytes.Length + 1 + 4 + 4 + 4 + 4 + 4;
 
-            byte[] website1Names = ImageToByteArray(Controlwebsite1Image);
-            length += website1Names.Length + 4;
-            byte[] website2Names = ImageToByteArray(Controlwebsite2Image);
-            length += website2Names.Length + 1 + 4 + 4 + 4 + 4 + 4;
+            byte[] website1Bytes = ImageToByteArray(Controlwebsite1Image);
+            length += website1Bytes.Length + 4;
+            byte[] website2Bytes = ImageToByteArray(Controlwebsite2Image);
+            length += website2Bytes.Length + 1 + 4 + 4 + 4 + 4 + 4;
 
-            byte[] PlayerToolsNames2 = ImageToByteArray(ControlPlayerTools1Image);
-            length += PlayerToolsNames2.Length + 4;
-            byte[] PlayerToolsNames = ImageToByteArray(ControlPlayerTools2Image);
-            length += PlayerToolsNames.Length + 1 + 4 + 4 + 4 + 4 + 4;
+            byte[] PlayerTools1Bytes = ImageToByteArray(ControlPlayerTools1Image);
+            length += PlayerTools1Bytes.Length + 4;
+            byte[] PlayerTools2Bytes = ImageToByteArray(ControlPlayerTools2Image);
+            length += PlayerTools2Bytes.Length + 1 + 4 + 4 + 4 + 4 + 4;
 
-            byte[] RegistrationNames = ImageToByteArray(ControlRegistration1Image);
-            length += RegistrationNames.Length + 4;
-            byte[] RegistrationNames2 = ImageToByteArray(ControlRegistration2Image);
-            length += RegistrationNames2.Length + 1 + 4 + 4 + 4 + 4 + 4;
+            byte[] Registration1Bytes = ImageToByteArray(ControlRegistration1Image);
+            length += Registration1Bytes.Length + 4;
+            byte[] Registration2Bytes = ImageToByteArray(ControlRegistration2Image);
+            length += Registration2Bytes.Length + 1 + 4 + 4 + 4 + 4 + 4;
 
             length += 4 + 4; length += 4 + 4; length += 4 + 4; length += 4 + 4; length += 4 + 4; length += 4 + 4;
             length += 4 + 4; length += 4 + 4; length += 4 + 4;
 
-            byte[] Controlbutton41Names = ImageToByteArray(Controlbutton41Image);
-            length += Controlbutton41Names.Length + 4;
-            byte[] Controlbutton42Names = ImageToByteArray(Controlbutton42Image);
-            length += Controlbutton42Names.Length + 4 + 4 + 4;
-            byte[] Controlbutton51Names = ImageToByteArray(Controlbutton51Image);
-            length += Controlbutton51Names.Length + 4;
-            byte[] Controlbutton52Names = ImageToByteArray(Controlbutton52Image);
-            length += Controlbutton52Names.Length + 1 + 4 + 4;
+            byte[] Controlbutton41Bytes = ImageToByteArray(Controlbutton41Image);
+            length += Controlbutton41Bytes.Length + 4;
+            byte[] Controlbutton42Bytes = ImageToByteArray(Controlbutton42Image);
+            length += Controlbutton42Bytes.Length + 4 + 4 + 4;
+            byte[] Controlbutton51Bytes = ImageToByteArray(Controlbutton51Image);
+            length += Controlbutton51Bytes.Length + 4;
+            byte[] Controlbutton52Bytes = ImageToByteArray(Controlbutton52Image);
+            length += Controlbutton52Bytes.Length + 1 + 4 + 4;
 
             byte[] fontData = FontToByteArray(ControltitletxtFont);
 
@@ -197,11 +197,11 @@ namespace LoginSkinGenerator
                 *((bool*)(addr + i)) = BrandNameSwitch;
                 i++;
 
-                addr[i] = (byte)(SkinNames.Length);
+                addr[i] = (byte)(SkinNameBytes.Length);
                 i++;
-                for (int j = 0; j < SkinNames.Length; j++)
+                for (int j = 0; j < SkinNameBytes.Length; j++)
                 {
-                    addr[i] = SkinNames[j];
+                    addr[i] = SkinNameBytes[j];
                     i++;
                 }
 
@@ -209,11 +209,11 @@ namespace LoginSkinGenerator
                 i += 4;
                 *((int*)(addr + i)) = ControlbackSizet.Height;
                 i += 4;
-                *((int*)(addr + i)) = ControlbackNames.Length;
+                *((int*)(addr + i)) = ControlbackBytes.Length;
                 i += 4;
-                for (int j = 0; j < ControlbackNames.Length; j++)
+                for (int j = 0; j < ControlbackBytes.Length; j++)
                 {
-                    addr[i] = ControlbackNames[j];
+                    addr[i] = ControlbackBytes[j];
                     i++;
                 }
 
@@ -225,19 +225,19 @@ namespace LoginSkinGenerator
                 i += 4;
                 *((int*)(addr + i)) = ControlLoingSizet.Height;
                 i += 4;
-                *((int*)(addr + i)) = ControLoing1Names.Length;
+                *((int*)(addr + i)) = ControLoing1Bytes.Length;
                 i += 4;
-                for (int j = 0; j < ControLoing1Names.Length; j++)
+                for (int j = 0; j < ControLoing1Bytes.Length; j++)
                 {
-                    addr[i] = ControLoing1Names[j];
+                    addr[i] = ControLoing1Bytes[j];
                     i++;
                 }
 
-                *((int*)(addr + i)) = ControLoing2Names.Length;
+                *((int*)(addr + i)) = ControLoing2Bytes.Length;
                 i += 4;
-                for (int j = 0; j < ControLoing2Names.Length; j++)
+                for (int j = 0; j < ControLoing2Bytes.Length; j++)
                 {
-                    addr[i] = ControLoing2Names[j];
+                    addr[i] = ControLoing2Bytes[j];
                     i++;
                 }
 
@@ -253,19 +253,19 @@ namespace LoginSkinGenerator
                 *((int*)(addr + i)) = ControlCustomerHubSizet.Height;
                 i += 4;
 
-                *((int*)(addr + i)) = ControCustomerHub1Names.Length;
+                *((int*)(addr + i)) = ControCustomerHub1Bytes.Length;
                 i += 4;
-                for (int j = 0; j < ControCustomerHub1Names.Length; j++)
+                for (int j = 0; j < ControCustomerHub1Bytes.Length; j++)
                 {
-                    addr[i] = ControCustomerHub1Names[j];
+                    addr[i] = ControCustomerHub1Bytes[j];
                     i++;
                 }
 
-                *((int*)(addr + i)) = ControCustomerHub2Names.Length;
+                *((int*)(addr + i)) = ControCustomerHub2Bytes.Length;
                 i += 4;
-                for (int j = 0; j < ControCustomerHub2Names.Length; j++)
+                for (int j = 0; j < ControCustomerHub2Bytes.Length; j++)
                 {
-                    addr[i] = ControCustomerHub2Names[j];
+                    addr[i] = ControCustomerHub2Bytes[j];
                     i++;
                 }
 
@@ -281,19 +281,19 @@ namespace LoginSkinGenerator
                 *((int*)(addr + i)) = ControlwebsiteSizet.Height;
                 i += 4;
 
-                *((int*)(addr + i)) = website1Names.Length;
+                *((int*)(addr + i)) = website1Bytes.Length;
                 i += 4;
-                for (int j = 0; j < website1Names.Length; j++)
+                for (int j = 0; j < website1Bytes.Length; j++)
                 {
-                    addr[i] = website1Names[j];
+                    addr[i] = website1Bytes[j];
                     i++;
                 }
 
-                *((int*)(addr + i)) = website2Names.Length;
+                *((int*)(addr + i)) = website2Bytes.Length;
                 i += 4;
-                for (int j = 0; j < website2Names.Length; j++)
+                for (int j = 0; j < website2Bytes.Length; j++)
                 {
-                    addr[i] = website2Names[j];
+                    addr[i] = website2Bytes[j];
                     i++;
                 }
 
@@ -309,19 +309,19 @@ namespace LoginSkinGenerator
                 *((int*)(addr + i)) = ControlPlayerToolsSizet.Height;
                 i += 4;
 
-                *((int*)(addr + i)) = PlayerToolsNames2.Length;
+                *((int*)(addr + i)) = PlayerTools1Bytes.Length;
                 i += 4;
-                for (int j = 0; j < PlayerToolsNames2.Length; j++)
+                for (int j = 0; j < PlayerTools1Bytes.Length; j++)
                 {
-                    addr[i] = PlayerToolsNames2[j];
+                    addr[i] = PlayerTools1Bytes[j];
                     i++;
                 }
 
-                *((int*)(addr + i)) = PlayerToolsNames.Length;
+                *((int*)(addr + i)) = PlayerTools2Bytes.Length;
                 i += 4;
-                for (int j = 0; j < PlayerToolsNames.Length; j++)
+                for (int j = 0; j < PlayerTools2Bytes.Length; j++)
                 {
-                    addr[i] = PlayerToolsNames[j];
+                    addr[i] = PlayerTools2Bytes[j];
                     i++;
                 }
 
@@ -337,19 +337,19 @@ namespace LoginSkinGenerator
                 *((int*)(addr + i)) = ControlRegistrationSizet.Height;
                 i += 4;
 
-                *((int*)(addr + i)) = RegistrationNames.Length;
+                *((int*)(addr + i)) = Registration1Bytes.Length;
                 i += 4;
-                for (int j = 0; j < RegistrationNames.Length; j++)
+                for (int j = 0; j < Registration1Bytes.Length; j++)
                 {
-                    addr[i] = RegistrationNames[j];
+                    addr[i] = Registration1Bytes[j];
                     i++;
                 }
 
-                *((int*)(addr + i)) = RegistrationNames2.Length;
+                *((int*)(addr + i)) = Registration2Bytes.Length;
                 i += 4;
-                for (int j = 0; j < RegistrationNames2.Length; j++)
+                for (int j = 0; j < Registration2Bytes.Length; j++)
                 {
-                    addr[i] = RegistrationNames2[j];
+                    addr[i] = Registration2Bytes[j];
                     i++;
                 }
 
@@ -421,19 +421,19 @@ namespace LoginSkinGenerator
                 *((int*)(addr + i)) = Controlbutton4Point.Y;
                 i += 4;
 
-                *((int*)(addr + i)) = Controlbutton41Names.Length;
+                *((int*)(addr + i)) = Controlbutton41Bytes.Length;
                 i += 4;
-                for (int j = 0; j < Controlbutton41Names.Length; j++)
+                for (int j = 0; j < Controlbutton41Bytes.Length; j++)
                 {
-                    addr[i] = Controlbutton41Names[j];
+                    addr[i] = Controlbutton41Bytes[j];
                     i++;
                 }
 
-                *((int*)(addr + i)) = Controlbutton42Names.Length;
+                *((int*)(addr + i)) = Controlbutton42Bytes.Length;
                 i += 4;
-                for (int j = 0; j < Controlbutton42Names.Length; j++)
+                for (int j = 0; j < Controlbutton42Bytes.Length; j++)
                 {
-                    addr[i] = Controlbutton42Names[j];
+                    addr[i] = Controlbutton42Bytes[j];
                     i++;
                 }
 
@@ -442,19 +442,19 @@ namespace LoginSkinGenerator
                 *((int*)(addr + i)) = Controlbutton5Point.Y;
                 i += 4;
 
-                *((int*)(addr + i)) = Controlbutton51Names.Length;
+                *((int*)(addr + i)) = Controlbutton51Bytes.Length;
                 i += 4;
-                for (int j = 0; j < Controlbutton51Names.Length; j++)
+                for (int j = 0; j < Controlbutton51Bytes.Length; j++)
                 {
-                    addr[i] = Controlbutton51Names[j];
+                    addr[i] = Controlbutton51Bytes[j];
                     i++;
                 }
 
-                *((int*)(addr + i)) = Controlbutton52Names.Length;
+                *((int*)(addr + i)) = Controlbutton52Bytes.Length;
                 i += 4;
-                for (int j = 0; j < Controlbutton52Names.Length; j++)
+                for (int j = 0; j < Controlbutton52Bytes.Length; j++)
                 {
-                    addr[i] = Controlbutton52Names[j];
+                    addr[i] = Controlbutton52Bytes[j];
                     i++;
                 }
 
