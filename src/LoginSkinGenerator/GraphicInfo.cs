@@ -575,7 +575,6 @@ namespace LoginSkinGenerator
         internal unsafe void ToImage(byte[] data)
         {
             if (data == null) return;
-            Image img;
             fixed (byte* addr = data)
             {
                 int index = 0;
@@ -595,9 +594,8 @@ namespace LoginSkinGenerator
                 index += 4;
                 int ControlbackImageLen = ReadInt32(data, index);
                 index += 4;
-                img = ByteArrayToImage(data, index, ControlbackImageLen);
+                ControlbackImage = ByteArrayToImage(data, index, ControlbackImageLen);
                 index += ControlbackImageLen;
-                ControlbackImage = img;
 
                 ControlLoingPoint.X = ReadInt32(data, index);
                 index += 4;
@@ -609,14 +607,12 @@ namespace LoginSkinGenerator
                 index += 4;
                 int ControLoing1ImageLen = ReadInt32(data, index);
                 index += 4;
-                img = ByteArrayToImage(data, index, ControLoing1ImageLen);
+                ControLoing1Image = ByteArrayToImage(data, index, ControLoing1ImageLen);
                 index += ControLoing1ImageLen;
-                ControLoing1Image = img;
                 int ControLoing2ImageLen = ReadInt32(data, index);
                 index += 4;
-                img = ByteArrayToImage(data, index, ControLoing2ImageLen);
+                ControLoing2Image = ByteArrayToImage(data, index, ControLoing2ImageLen);
                 index += ControLoing2ImageLen;
-                ControLoing2Image = img;
                 ControlCustomerHubSwitch = (data[index] != 0);
                 index++;
                 ControlCustomerHubPoint.X = ReadInt32(data, index);
@@ -629,14 +625,12 @@ namespace LoginSkinGenerator
                 index += 4;
                 int ControCustomerHub1ImageLen = ReadInt32(data, index);
                 index += 4;
-                img = ByteArrayToImage(data, index, ControCustomerHub1ImageLen);
+                ControCustomerHub1Image = ByteArrayToImage(data, index, ControCustomerHub1ImageLen);
                 index += ControCustomerHub1ImageLen;
-                ControCustomerHub1Image = img;
                 int ControCustomerHub2ImageLen = ReadInt32(data, index);
                 index += 4;
-                img = ByteArrayToImage(data, index, ControCustomerHub2ImageLen);
+                ControCustomerHub2Image = ByteArrayToImage(data, index, ControCustomerHub2ImageLen);
                 index += ControCustomerHub2ImageLen;
-                ControCustomerHub2Image = img;
                 ControlwebsiteSwitch = (data[index] != 0);
                 index++;
                 ControlwebsitePoint.X = ReadInt32(data, index);
@@ -649,14 +643,12 @@ namespace LoginSkinGenerator
                 index += 4;
                 int ControlwebsiteImage1Len = ReadInt32(data, index);
                 index += 4;
-                img = ByteArrayToImage(data, index, ControlwebsiteImage1Len);
+                Controlwebsite1Image = ByteArrayToImage(data, index, ControlwebsiteImage1Len);
                 index += ControlwebsiteImage1Len;
-                Controlwebsite1Image = img;
                 int ControlwebsiteImage2Len = ReadInt32(data, index);
                 index += 4;
-                img = ByteArrayToImage(data, index, ControlwebsiteImage2Len);
+                Controlwebsite2Image = ByteArrayToImage(data, index, ControlwebsiteImage2Len);
                 index += ControlwebsiteImage2Len;
-                Controlwebsite2Image = img;
                 ControlPlayerToolsSwitch = (data[index] != 0);
                 index++;
                 ControlPlayerToolsPoint.X = ReadInt32(data, index);
@@ -669,14 +661,12 @@ namespace LoginSkinGenerator
                 index += 4;
                 int ControlPlayerToolsImage1Len = ReadInt32(data, index);
                 index += 4;
-                img = ByteArrayToImage(data, index, ControlPlayerToolsImage1Len);
+                ControlPlayerTools1Image = ByteArrayToImage(data, index, ControlPlayerToolsImage1Len);
                 index += ControlPlayerToolsImage1Len;
-                ControlPlayerTools1Image = img;
                 int ControlPlayerToolsImage2Len = ReadInt32(data, index);
                 index += 4;
-                img = ByteArrayToImage(data, index, ControlPlayerToolsImage2Len);
+                ControlPlayerTools2Image = ByteArrayToImage(data, index, ControlPlayerToolsImage2Len);
                 index += ControlPlayerToolsImage2Len;
-                ControlPlayerTools2Image = img;
                 ControlRegistrationSwitch = (data[index] != 0);
                 index++;
                 ControlRegistrationPoint.X = ReadInt32(data, index);
@@ -689,14 +679,12 @@ namespace LoginSkinGenerator
                 index += 4;
                 int ControlRegistrationImage1Len = ReadInt32(data, index);
                 index += 4;
-                img = ByteArrayToImage(data, index, ControlRegistrationImage1Len);
+                ControlRegistration1Image = ByteArrayToImage(data, index, ControlRegistrationImage1Len);
                 index += ControlRegistrationImage1Len;
-                ControlRegistration1Image = img;
                 int ControlRegistrationImage2Len = ReadInt32(data, index);
                 index += 4;
-                img = ByteArrayToImage(data, index, ControlRegistrationImage2Len);
+                ControlRegistration2Image = ByteArrayToImage(data, index, ControlRegistrationImage2Len);
                 index += ControlRegistrationImage2Len;
-                ControlRegistration2Image = img;
                 ServerListType = data[index];
                 index++;
                 if (ServerListType == 1)
